@@ -14,12 +14,12 @@ public class Exito : MonoBehaviour {
         highscore = servicesManager.GetComponent<Ads>().timeHighScore;
         PonerHighScore(highscore);
         // Progress 100.0 reports the achievement as fully unlocked.
-        Social.ReportProgress("YOUR_ACHIEVEMENT_ID", 100.0, success => { });
+        Social.ReportProgress(DockingResources.achievement_a_real_human_being_and_a_real_hero, 100.0, success => { });
     }
 
     public void PonerHighScore(long ms)
     {
-        Social.ReportScore(ms, "YOUR_LEADERBOARD_ID", success => {
+        Social.ReportScore(ms, DockingResources.leaderboard_highscore, success => {
             Debug.Log(success ? "Reported score successfully" : "Failed to report score");
         });
     }

@@ -91,6 +91,17 @@ public class JuegoTests
     }
 
     [Fact]
+    public void ExitoReportsTheElapsedTimeAndTheAchievementUnderTheGamesIds()
+    {
+        Lineas("SceneObject.ChangeScene Interstellar", "D x4");
+        var player = Escenas.First<PlayerController>();
+        Lineas("W x120");
+        Assert.True(player.timeLong > 0);
+        Assert.Equal(player.timeLong, Social.scores[DockingResources.leaderboard_highscore]);
+        Assert.Equal(100.0, Social.progress[DockingResources.achievement_a_real_human_being_and_a_real_hero]);
+    }
+
+    [Fact]
     public void EveryThirdAdRequestShowsAVideoAcrossScenes()
     {
         Lineas("SceneObject.ShowAd", "SceneObject.ShowAd", "SceneObject.ChangeScene Fracaso");
