@@ -72,6 +72,10 @@ public class MyTimer {
 
         if (timerIsOn)
         {
+            if (myEvents.duringTimer != null)
+            {
+                myEvents.duringTimer.Invoke();
+            }
             // Time is added only below secsToWait; the cycle closes on the following call, so each
             // cycle lasts at least one frame beyond secsToWait.
             if (timerCurrentTime < secsToWait)
@@ -90,6 +94,15 @@ public class MyTimer {
                 }
                 EndTimer();
             }
+        }
+
+        if (myData.data == myData.dataMax && myEvents.duringMaxData != null)
+        {
+            myEvents.duringMaxData.Invoke();
+        }
+        if (myData.data == myData.dataMin && myEvents.duringMinData != null)
+        {
+            myEvents.duringMinData.Invoke();
         }
     }
 
@@ -139,5 +152,14 @@ public class MyTimer {
     public void SetTimerData( float fl )
     {
         myData.data = Mathf.Clamp(fl, myData.dataMin, myData.dataMax);
+
+        if (myData.data == myData.dataMax && myEvents.onMaxData != null)
+        {
+            myEvents.onMaxData.Invoke();
+        }
+        if (myData.data == myData.dataMin && myEvents.onMinData != null)
+        {
+            myEvents.onMinData.Invoke();
+        }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Cinemachine;
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 // The stand-in's objects, Time and Input are shared: one test at a time, each from a fresh game.
@@ -159,6 +160,39 @@ public class JuegoTests
         Assert.Equal(1, Veces("Musica plays"));
         Lineas("x20");
         Assert.Equal(2, Veces("Musica plays"));
+    }
+
+    [Fact]
+    public void TimerRaisesItsEventsLoopsAndStepsItsDataWithinItsBounds()
+    {
+        var fired = new List<string>();
+        UnityEvent On(string name)
+        {
+            var e = new UnityEvent();
+            e.AddListener(() => fired.Add(name));
+            return e;
+        }
+        var timer = new MyTimer {
+            autoStart = true, loopThisTimer = true, secsToWait = 1,
+            myData = new MyData { dataAmountEveryCycle = 2, data = 7, dataMin = 7, dataMax = 10 },
+            myEvents = new MyEvents {
+                onStartTimer = On("start"), duringTimer = On("during"), onEndTimer = On("end"),
+                onMaxData = On("max"), duringMaxData = On("duringMax"), onMinData = On("min"), duringMinData = On("duringMin"),
+            },
+        };
+        for (var i = 0; i < 7; i++) timer.UpdateTimer(0.5f);
+        Assert.Equal("start during duringMin during duringMin during end start during during during max end start duringMax during duringMax",
+            string.Join(" ", fired));
+        Assert.Equal(10, timer.myData.data);
+
+        fired.Clear();
+        timer.PauseTimer();
+        timer.UpdateTimer(0.5f);
+        timer.SwitchTimer();
+        timer.UpdateTimer(0.5f);
+        timer.SetTimerData(0);
+        Assert.Equal("duringMax during duringMax min", string.Join(" ", fired));
+        Assert.Equal(7, timer.myData.data);
     }
 
     [Fact]
