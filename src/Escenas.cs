@@ -53,8 +53,8 @@ public static class Escenas {
             var target = Engine.Parts<Component>().FirstOrDefault(c => c.GetType().Name == name[0]);
             var method = target?.GetType().GetMethod(name[1]);
             if (method == null) return $"No active {words[0]}";
-            var types = method.GetParameters().Select(p => p.ParameterType).ToArray();
-            var args = types.Select(t => t == typeof(GameObject) ? GameObject.all.FirstOrDefault(g => g.name == words[1]) : Convert.ChangeType(words[1], t));
+            var args = method.GetParameters().Select(p => p.ParameterType == typeof(GameObject)
+                ? GameObject.all.FirstOrDefault(g => g.name == words[1]) : Convert.ChangeType(words[1], p.ParameterType));
             Engine.Call(target, name[1], args.ToArray());
             words = new string[0];
         }
@@ -87,9 +87,9 @@ public static class Escenas {
             var t = body.transform;
             state += $" {body.gameObject.name} ({t.position.x:F2}, {t.position.y:F2}) {t.rotation.eulerAngles.z:F2}";
         }
-        if (First<Camera>() != null) state += $" camera {First<Camera>().orthographicSize:F2}";
-        if (First<CinemachineVirtualCamera>() != null) state += $" vcam {First<CinemachineVirtualCamera>().m_Lens.OrthographicSize:F2}";
-        if (First<PlayerController>() != null) state += $" ms {First<PlayerController>().timeLong}";
+        if (First<Camera>() is Camera camera) state += $" camera {camera.orthographicSize:F2}";
+        if (First<CinemachineVirtualCamera>() is CinemachineVirtualCamera vcam) state += $" vcam {vcam.m_Lens.OrthographicSize:F2}";
+        if (First<PlayerController>() is PlayerController player) state += $" ms {player.timeLong}";
         return state;
     }
 
