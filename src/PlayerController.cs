@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour {
 
                 //Determinando si esta o no en rotacion correcta
 
-                diferenciaDeRotaciones = transform.rotation.eulerAngles.z - estacionObj.transform.rotation.eulerAngles.z;
+                diferenciaDeRotaciones = Mathf.DeltaAngle(estacionObj.transform.rotation.eulerAngles.z, transform.rotation.eulerAngles.z);
 
 
 
@@ -157,11 +157,13 @@ public class PlayerController : MonoBehaviour {
         //Salir al menu
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            Time.timeScale = 1;
             SceneManager.LoadScene("Intro");
         }
         //Reintentar
         if (Input.GetKeyDown(KeyCode.R))
         {
+            Time.timeScale = 1;
             SceneManager.LoadScene("Interstellar");
         }
 

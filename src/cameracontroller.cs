@@ -17,7 +17,8 @@ public class cameracontroller : MonoBehaviour {
 
         if (Input.GetKey(KeyCode.I))
         {
-            GetComponent<Camera>().orthographicSize = GetComponent<Camera>().orthographicSize - 0.05f;
+            // Stops one step above zero: a size of zero or less breaks the view.
+            GetComponent<Camera>().orthographicSize = Mathf.Max(GetComponent<Camera>().orthographicSize - 0.05f, 0.05f);
         }
     }
 }

@@ -148,6 +148,13 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static float Max(float a, float b) => Math.Max(a, b);
+        // The shortest signed turn from current to target, in [-180, 180].
+        public static float DeltaAngle(float current, float target)
+        {
+            var d = (target - current) % 360;
+            return d > 180 ? d - 360 : d < -180 ? d + 360 : d;
+        }
     }
 
     public static class Time

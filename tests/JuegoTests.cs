@@ -88,7 +88,10 @@ public class JuegoTests
         Assert.Same(player.pauseSprite, player.pausePlayButtonImage.sprite);
         Assert.Contains("Nave (0.00, 5.00)", Lineas("R", ""));
         Assert.NotSame(player, Escenas.First<PlayerController>());
-        Assert.Equal("Intro", Escena(Lineas("Escape")));
+        Lineas("Pause", "R");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("Intro", Escena(Lineas("Pause", "Escape")));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -204,6 +207,7 @@ public class JuegoTests
         var nave = Escenas.First<PlayerController>().transform.position;
         Assert.True(nave.y < 4.5f);
         Assert.Equal(nave.y * 0.75f, Escenas.First<CinemachineVirtualCamera>().m_Lens.OrthographicSize, 4);
+        Assert.Contains("camera 0.05", Lineas("I x120"));
     }
 
     [Fact]
