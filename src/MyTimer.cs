@@ -90,7 +90,7 @@ public class MyTimer {
                 // the result, e.g. data 9, step 2, max 10 gives 10.
                 if (myData.data <= myData.dataMax && myData.data >= myData.dataMin)
                 {
-                    SetTimerData(myData.data = myData.data + myData.dataAmountEveryCycle);
+                    SetTimerData(myData.data + myData.dataAmountEveryCycle);
                 }
                 EndTimer();
             }
