@@ -141,7 +141,7 @@ public class MyTimer {
 
     public void SwitchTimer()
     {
-        timerIsOn = timerIsOn ? false : true;
+        timerIsOn = !timerIsOn;
     }
 
     public void ResetTimeSinceStart()
@@ -149,9 +149,9 @@ public class MyTimer {
         timeSinceStart = 0;
     }
 
-    public void SetTimerData( float fl )
+    public void SetTimerData( float value )
     {
-        myData.data = Mathf.Clamp(fl, myData.dataMin, myData.dataMax);
+        myData.data = Mathf.Clamp(value, myData.dataMin, myData.dataMax);
 
         if (myData.data == myData.dataMax && myEvents.onMaxData != null)
         {
