@@ -46,9 +46,9 @@ public class Ads : MonoBehaviour {
         clickAdsFilter++;
     }
 
-    void ResultCB(ShowResult sr)
+    void ResultCB(ShowResult result)
     {
-        switch (sr)
+        switch (result)
         {
             case ShowResult.Finished:
                 break;
